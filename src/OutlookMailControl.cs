@@ -241,8 +241,10 @@ namespace QuaviLor.Dashboard.OutlookMail
 		{
 			FolderForm form = new FolderForm ();
 			form.Folder = (Outlook.MAPIFolder) ((LinkLabel)sender).Tag;
-			// The dialog is modal, so the dashboard waits until the folder window is closed.
+			// The dialog is modal, so the dashboard waits until the folder window is closed, and
+			// then frees it.
 			form.ShowDialog ();
+			form.Dispose ();
 		}
 		#endregion
 

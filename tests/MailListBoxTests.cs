@@ -76,6 +76,10 @@ namespace QuaviLor.Dashboard.OutlookMail.Tests
 			lstMails.SetSelected(0, true);
 			lstMails.RemoveSelectedItems();
 			Assert.Equal(new MailListBoxItem[] { items[1] }, lstMails.GetSelectedItems());
+
+			lstMails.RemoveSelectedItems();
+			Assert.Equal(new MailListBoxItem[] { items[4] }, lstMails.GetSelectedItems());
+			Assert.Equal(0, lstMails.SelectedIndex);
 		}
 
 		[Fact]

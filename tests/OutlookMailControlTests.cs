@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -76,6 +77,26 @@ namespace QuaviLor.Dashboard.OutlookMail.Tests
 			mnuRefresh.PerformClick();
 
 			Assert.Equal(new string[] { "Sub", "Inbox", "New", "Sent" }, LinkTexts());
+		}
+
+		[Fact]
+		public void FolderLinkOpensItsWindowAndFreesItOnClose()
+		{
+			FolderForm folderForm = null;
+			Timer tmrClose = new Timer();
+			tmrClose.Tick += delegate
+			{
+				tmrClose.Stop();
+				folderForm = (FolderForm) Application.OpenForms[Application.OpenForms.Count - 1];
+				folderForm.Close();
+			};
+			tmrClose.Start();
+
+			LinkLabel lnkInbox = (LinkLabel) control.Controls[1];
+			typeof(LinkLabel).GetMethod("OnLinkClicked", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(lnkInbox, new object[] { new LinkLabelLinkClickedEventArgs(lnkInbox.Links[0]) });
+
+			Assert.Equal("Inbox", folderForm.Text);
+			Assert.True(folderForm.IsDisposed);
 		}
 
 		[Fact]

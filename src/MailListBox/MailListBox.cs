@@ -229,6 +229,7 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 			else if (Items.Count == 1) 
 			{
 				((MailListBoxItem) Items[0]).Selected = true;
+				SelectedIndex = 0;
 				Invalidate();
 			} 
 			else 
@@ -293,6 +294,7 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 				LinearGradientBrush brshGradient = new LinearGradientBrush(new Rectangle (e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height), startColor, endColor, LinearGradientMode.ForwardDiagonal);
 				e.Graphics.FillRectangle (brshGradient, e.Bounds.Left, e.Bounds.Top, e.Bounds.Width, e.Bounds.Height);
 				e.Graphics.DrawRectangle (System.Drawing.Pens.Silver, e.Bounds.Left, e.Bounds.Top, e.Bounds.Width - 1, e.Bounds.Height - 1);
+				brshGradient.Dispose();
 			}
 			else
 			{
@@ -304,6 +306,9 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 			ImageAttributes imgAttr = new ImageAttributes();
 			// Fuchsia pixels in the envelope bitmaps are drawn transparent.
 			imgAttr.SetColorKey (Color.Fuchsia, Color.Fuchsia);
+			// The bold font and the subtext brush are made once a row and freed with imgAttr below.
+			Font fntBold = new Font (Font.FontFamily, Font.Size, FontStyle.Bold);
+			SolidBrush brshSubtext = new SolidBrush (subtextColor);
 
 			string strHighLine1 = ((MailListBoxItem) Items[e.Index]).Text;
 			string strHighLine2 = ((MailListBoxItem) Items[e.Index]).SubText;
@@ -316,17 +321,22 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 			if (((MailListBoxItem) Items[e.Index]).Highlight)
 			{
 				e.Graphics.DrawImage(bmpClosed, new Rectangle (e.Bounds.Left + 2, e.Bounds.Top + 2 , 16, 16), 0,0,16,16, GraphicsUnit.Pixel, imgAttr);
-				e.Graphics.DrawString(strHighLine1, new Font (Font.FontFamily, Font.Size, FontStyle.Bold), new SolidBrush (textColor), e.Bounds.Left + 20, e.Bounds.Top + 2);
+				using (SolidBrush brshText = new SolidBrush (textColor))
+					e.Graphics.DrawString(strHighLine1, fntBold, brshText, e.Bounds.Left + 20, e.Bounds.Top + 2);
 				// The second line begins one font height plus 4 pixels below the top, matching the
 				// 6-pixel padding in OnMeasureItem.
-				e.Graphics.DrawString(strHighLine2, Font, new SolidBrush (subtextColor), e.Bounds.Left + 20, e.Bounds.Top + Font.Height + 4);
+				e.Graphics.DrawString(strHighLine2, Font, brshSubtext, e.Bounds.Left + 20, e.Bounds.Top + Font.Height + 4);
 			}
 			else
 			{
 				e.Graphics.DrawImage(bmpOpen, new Rectangle (e.Bounds.Left + 2, e.Bounds.Top + 2, 16, 16), 0,0,16,16, GraphicsUnit.Pixel, imgAttr);
-				e.Graphics.DrawString(strHighLine1, new Font (Font.FontFamily, Font.Size, FontStyle.Bold), new SolidBrush (unhighColor), e.Bounds.Left + 20, e.Bounds.Top + 2);
-				e.Graphics.DrawString(strHighLine2, Font, new SolidBrush (subtextColor), e.Bounds.Left + 20, e.Bounds.Top + Font.Height + 4);
+				using (SolidBrush brshUnhigh = new SolidBrush (unhighColor))
+					e.Graphics.DrawString(strHighLine1, fntBold, brshUnhigh, e.Bounds.Left + 20, e.Bounds.Top + 2);
+				e.Graphics.DrawString(strHighLine2, Font, brshSubtext, e.Bounds.Left + 20, e.Bounds.Top + Font.Height + 4);
 			}
+			fntBold.Dispose();
+			brshSubtext.Dispose();
+			imgAttr.Dispose();
 
 			base.OnDrawItem(e);
 		}

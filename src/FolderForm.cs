@@ -1,5 +1,4 @@
 using System;
-using System.ComponentModel;
 using System.Windows.Forms;
 
 using QuaviLor.Email.Core;
@@ -18,8 +17,6 @@ namespace QuaviLor.Dashboard.OutlookMail
 		private MAPIFolder folder = null;
 
 		private MailListBox.MailListBox lstMails;
-
-		private System.ComponentModel.Container components = null;
 
 		#endregion
 
@@ -42,7 +39,7 @@ namespace QuaviLor.Dashboard.OutlookMail
 
 		#endregion
 
-		#region Constructor, Dispose
+		#region Constructor
 
 		/// <summary>
 		/// Initializes a new instance of the FolderForm class.
@@ -52,24 +49,10 @@ namespace QuaviLor.Dashboard.OutlookMail
 			InitializeComponent();
 		}
 
-		/// <summary>
-		/// Clean up any resources being used.
-		/// </summary>
-		protected override void Dispose(bool disposing)
-		{
-			if (disposing)
-			{
-				if (components != null)
-					components.Dispose();
-			}
-			base.Dispose(disposing);
-		}
-
 		#endregion
 
 		/// <summary>
-		/// Required method for Designer support - do not modify
-		/// the contents of this method with the code editor.
+		/// Builds the window: one MailListBox filling it.
 		/// </summary>
 		private void InitializeComponent()
 		{

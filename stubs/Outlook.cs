@@ -62,7 +62,7 @@ namespace Outlook
 		}
 
 		/// <summary>
-		/// Logs off; the folders read at Logon stay usable.
+		/// Logs off: Folders is null again, but folders already taken from it stay usable.
 		/// </summary>
 		public void Logoff()
 		{

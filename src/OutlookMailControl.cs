@@ -203,8 +203,8 @@ namespace QuaviLor.Dashboard.OutlookMail
 			bool bHasMailItems = false;
 			// A folder is listed once any item is a MailItem; the scan stops at the first one
 			// found.
-			for (int nFolder = 1; nFolder <= folder.Items.Count; nFolder++)
-				if (folder.Items[nFolder] is Outlook.MailItem)
+			for (int nItem = 1; nItem <= folder.Items.Count; nItem++)
+				if (folder.Items[nItem] is Outlook.MailItem)
 				{
 					bHasMailItems = true;
 					break;

@@ -276,12 +276,12 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 		/// <param name="e">DrawItem eventargs.</param>
 		protected override void OnDrawItem(DrawItemEventArgs e)
 		{
-			string strItemText;
+			string strHighLine1;
 			try
 			{
 				// The index can be out of range while items are being removed, so drawing that row
 				// is skipped.
-				strItemText = ((MailListBoxItem) Items[e.Index]).Text;
+				strHighLine1 = ((MailListBoxItem) Items[e.Index]).Text;
 			}
 			catch (ArgumentOutOfRangeException)
 			{
@@ -310,7 +310,6 @@ namespace QuaviLor.Dashboard.OutlookMail.MailListBox
 			Font fntBold = new Font (Font.FontFamily, Font.Size, FontStyle.Bold);
 			SolidBrush brshSubtext = new SolidBrush (subtextColor);
 
-			string strHighLine1 = ((MailListBoxItem) Items[e.Index]).Text;
 			string strHighLine2 = ((MailListBoxItem) Items[e.Index]).SubText;
 			// Sender and subject may hold &lt; and &gt; entities, which are shown as the literal
 			// angle brackets.

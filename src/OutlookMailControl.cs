@@ -165,7 +165,7 @@ namespace QuaviLor.Dashboard.OutlookMail
 			for (int nFolder = 0; nFolder < alFolders.Count; nFolder++)
 			{
 				lnkFolders[nFolder] = new LinkLabel ();
-				lnkFolders[nFolder].Text = (((Outlook.MAPIFolder)alFolders[nFolder]).Name);
+				lnkFolders[nFolder].Text = ((Outlook.MAPIFolder)alFolders[nFolder]).Name;
 				lnkFolders[nFolder].Parent = this;
 				lnkFolders[nFolder].Top = nPos;
 				lnkFolders[nFolder].Left = 26;
